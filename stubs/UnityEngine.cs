@@ -300,8 +300,9 @@ namespace UnityEngine
         {
             Wake();
             Send("FixedUpdate");
-            foreach (var body in Live<Rigidbody>()) body.transform.position += body.velocity * Step;
-            foreach (var body in Live<Rigidbody>().Select(b => b.GetComponent<Collider>()).Where(c => c != null))
+            var bodies = Live<Rigidbody>();
+            foreach (var body in bodies) body.transform.position += body.velocity * Step;
+            foreach (var body in bodies.Select(b => b.GetComponent<Collider>()).Where(c => c != null))
                 foreach (var trigger in Live<Collider>().Where(c => c.isTrigger && c != body))
                     if (!body.Overlaps(trigger)) touching.Remove((body, trigger));
                     else if (touching.Add((body, trigger))) Send(trigger.gameObject.components.OfType<MonoBehaviour>().ToList(), "OnTriggerEnter", body);
@@ -342,14 +343,13 @@ namespace UnityEngine
         // Messages are private methods called by name; the nearest class that declares one wins.
         static void Send(List<MonoBehaviour> behaviours, string message, params object[] args)
         {
-            foreach (var b in behaviours)
-                for (var type = b.GetType(); type != null && Alive(b); type = type.BaseType)
-                {
-                    var method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                    if (method == null) continue;
-                    method.Invoke(b, args);
-                    break;
-                }
+            foreach (var b in behaviours.Where(Alive))
+                for (var type = b.GetType(); type != null; type = type.BaseType)
+                    if (type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) is { } method)
+                    {
+                        method.Invoke(b, args);
+                        break;
+                    }
         }
     }
 }
