@@ -302,8 +302,9 @@ namespace UnityEngine
             Send("FixedUpdate");
             var bodies = Live<Rigidbody>();
             foreach (var body in bodies) body.transform.position += body.velocity * Step;
+            var triggers = Live<Collider>().Where(c => c.isTrigger).ToList();
             foreach (var body in bodies.Select(b => b.GetComponent<Collider>()).Where(c => c != null))
-                foreach (var trigger in Live<Collider>().Where(c => c.isTrigger && c != body))
+                foreach (var trigger in triggers.Where(c => c != body))
                     if (!body.Overlaps(trigger)) touching.Remove((body, trigger));
                     else if (touching.Add((body, trigger))) Send(trigger.gameObject.components.OfType<MonoBehaviour>().ToList(), "OnTriggerEnter", body);
             var running = coroutines.ToList(); // one started in Update first resumes next frame
