@@ -13,6 +13,7 @@ public class DoorFinal : OpenDoor // Наследуем OpenDoor
 {
     public GameObject object1Eye;
     public Image blackoutPanel;
+    private bool isFading;
     /// <summary>
     /// Hides this class's Start from OpenDoor, so the initial animator state is repeated here.
     /// </summary>
@@ -36,6 +37,12 @@ public class DoorFinal : OpenDoor // Наследуем OpenDoor
 
     public override void Interact() // Override метод Interact
     {
+        // The ending runs once: another press would close the door and start a second fade.
+        if (isFading)
+        {
+            return;
+        }
+        isFading = true;
         isOpen = !isOpen;
         if (isOpen)
         {

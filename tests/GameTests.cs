@@ -158,7 +158,9 @@ public class GameTests
         Assert.EndsWith("final door open, eye, black 0.01", View("click", "mouse -45 0", "key E"));
         Assert.Contains("sound: Screamer\nsound: Door\n", output.ToString());
         Assert.EndsWith("black 0.51", View("wait 50"));
-        Assert.Equal("scene Menu, cursor None", View("wait 60"));
+        Assert.EndsWith("final door open, eye, black 0.52", View("key E"));
+        Assert.Equal(1, Count("sound: Screamer"));
+        Assert.Equal("scene Menu, cursor None", View("wait 59"));
     }
 
     [Fact]
